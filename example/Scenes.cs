@@ -4,7 +4,7 @@ using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.UI;
 
-static class Scenes
+public static class Scenes
 {
     static readonly List<GameObject> roots = new();
     static readonly Color[] Medals = { new(0.4f, 0.4f, 0.4f), new(0.8f, 0.5f, 0.2f), new(0.75f, 0.75f, 0.75f), new(1, 0.84f, 0) };
@@ -158,6 +158,7 @@ static class Scenes
         player.MyHUDgame = hud;
         hud.StarColors = Medals;
         var bar = Go("LevelBar", canvas);
+        bar.AddComponent<UIPosOffset>().yOffset = -60;
         hud.LevelBarC = (RectTransform)bar.transform;
         hud.LevelBarL = (RectTransform)Go("LevelBarL", bar).transform;
         hud.LevelBarR = (RectTransform)Go("LevelBarR", bar).transform;
@@ -179,7 +180,6 @@ static class Scenes
         joystick.buttonKnob.sizeDelta = new Vector2(60, 60);
         player.CanvasJoystickMove = joystick;
         hud.Tips = Go("Tips", canvas);
-        hud.Tips.AddComponent<UIPosOffset>().yOffset = -40;
 
         hud.CGlose = Panel("LosePanel", canvas);
         Btn("Repeat", hud.CGlose.gameObject, () => { hud.OnButtonPressed_Repeat(); hud.PlayButtonSound(); });
