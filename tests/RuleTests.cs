@@ -24,17 +24,19 @@ public class RuleTests
     [Fact]
     public void Menu_OpensOnTheHighestUnlockedPage_NeverOnThePreview()
     {
+        LevelButton[] OpenMenu(int unlocked)
+        {
+            PlayerPrefs.SetInt("UnlockedLevel", unlocked);
+            SceneManager.LoadScene("Menu");
+            return Engine.Objects.Where(g => g.activeInHierarchy).Select(g => g.GetComponent<LevelButton>()).Where(b => b != null).ToArray();
+        }
         SceneManager.Builder = Scenes.Build;
-        PlayerPrefs.SetInt("UnlockedLevel", 12);
-        SceneManager.LoadScene("Menu");
-        var buttons = Engine.Objects.Where(g => g.activeInHierarchy).Select(g => g.GetComponent<LevelButton>()).Where(b => b != null).ToArray();
+        var buttons = OpenMenu(12);
         Assert.Equal(new[] { 11, 12, 13, 14, 15 }, buttons.Select(b => b.LevelID));
         Assert.Equal(new[] { true, true, false, false, false }, buttons.Select(b => b.ButtonMain.interactable));
         Assert.Equal(new[] { true, false, false, false, false }, buttons.Select(b => b.IconArea.activeSelf));
 
-        PlayerPrefs.SetInt("UnlockedLevel", 41);
-        SceneManager.LoadScene("Menu");
-        buttons = Engine.Objects.Where(g => g.activeInHierarchy).Select(g => g.GetComponent<LevelButton>()).Where(b => b != null).ToArray();
+        buttons = OpenMenu(41);
         Assert.Equal(new[] { 36, 37, 38, 39, 40 }, buttons.Select(b => b.LevelID));
         Assert.All(buttons, b => Assert.True(b.IconArea.activeSelf));
         Assert.DoesNotContain(Engine.Objects, g => g.name == "Preview" && g.activeInHierarchy);
