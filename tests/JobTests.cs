@@ -108,6 +108,9 @@ public class JobTests
         Assert.Equal(1, Example.Count(output, "Sound Death"));
         Assert.Contains("State LOSE, timeScale 0.0", output);
         Assert.True(Example.Values(output, "alpha=")[0][0] > 0.9f);
+        var fall = Example.Play("click LVL. 1", "frames 300", "show Game");
+        Assert.Equal(1, Example.Count(fall, "Sound Death"));
+        Assert.Contains("State LOSE", fall);
     }
 
     [Fact]
