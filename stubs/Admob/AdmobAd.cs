@@ -14,13 +14,13 @@ public class AdmobAd
     /// <summary>Loads a stand-in interstitial at once; the caller's flag changes nothing here.</summary>
     public void LoadInterstitialAd(bool flag)
     {
-        AdmobAdAgent.Raise(AdmobAdAgent.OnReceiveAdInterstitial);
+        AdmobAdAgent.OnReceiveAdInterstitial?.Invoke();
     }
 
     public void ShowInterstitialAd()
     {
         Debug.Log("Interstitial shown");
-        AdmobAdAgent.Raise(AdmobAdAgent.OnPresentScreenInterstitial);
-        AdmobAdAgent.Raise(AdmobAdAgent.OnDismissScreenInterstitial);
+        AdmobAdAgent.OnPresentScreenInterstitial?.Invoke();
+        AdmobAdAgent.OnDismissScreenInterstitial?.Invoke();
     }
 }

@@ -19,9 +19,4 @@ public static class AdmobAdAgent
             UnityEngine.Object.DontDestroyOnLoad(gameObject);
         }
     }
-
-    internal static void Raise(Action handlers)
-    {
-        if (handlers != null) handlers();
-    }
 }

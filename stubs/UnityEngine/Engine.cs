@@ -88,18 +88,19 @@ namespace UnityEngine
                 if (d.due <= Time.time) { destroys.Remove(d); DestroyNow(d.obj); }
         }
 
+        /// <summary>The enabled behaviours of active objects, each checked as it is reached, since an earlier one may change it.</summary>
         static IEnumerable<Behaviour> Live() =>
-            objects.ToArray().Where(go => go.activeInHierarchy).SelectMany(go => go.components.ToArray()).OfType<Behaviour>();
+            objects.ToArray().SelectMany(go => go.components.ToArray()).OfType<Behaviour>().Where(b => b.on && !b.destroyed && b.gameObject.activeInHierarchy);
 
         static void Run(string name)
         {
-            foreach (var b in Live()) if (b.on && !b.destroyed && b.gameObject.activeInHierarchy) Call(b, name);
+            foreach (var b in Live()) Call(b, name);
         }
 
         static void RunStarts()
         {
             foreach (var b in Live())
-                if (b.on && b.awake && !b.started && !b.destroyed) { b.started = true; Call(b, "Start"); }
+                if (b.awake && !b.started) { b.started = true; Call(b, "Start"); }
         }
 
         /// <summary>One frame of 1/60 s: Start, FixedUpdate and physics on the 0.02 s step, Update, rendering, then destroys and scene loads.</summary>
@@ -119,12 +120,9 @@ namespace UnityEngine
             Time.time += frame;
             RunStarts();
             Run("Update");
-            foreach (var b in Live().ToArray())
-            {
-                if (b.destroyed || !b.on) continue;
+            foreach (var b in Live())
                 if (b is UI.Graphic g) g.Rebuild();
                 else if (b.gameObject.GetComponent<Camera>() != null) Call(b, "OnRenderImage", source, destination);
-            }
             FlushDestroys();
             inFrame = false;
             LoadPending();
