@@ -90,8 +90,8 @@ public class Player : MonoBehaviour {
 			
 			PlatformJumpDelay = 0.3f;
 			// "Head" colliders are children of the truck, so the Truck component is read from the
-			// parent.
-			CurrentTruck = hit.transform.parent.GetComponent<Truck>();
+			// collider's parent.
+			CurrentTruck = hit.collider.transform.parent.GetComponent<Truck>();
 			
 		}else if(hit.collider.name.Contains("Ground")){
 			SetGameLose();

@@ -87,7 +87,7 @@ public class RuleTests
     [Fact]
     public void Player_JumpsOnlyWithinTheWindow_LandSoundThrottled_CarriedByTheTruck()
     {
-        var output = Example.Play("click LVL. 1", "frames 130", "show Runner", "frames 12", "show Runner", "hit Head", "hit Truck", "frames 12", "show Runner",
+        var output = Example.Play("click LVL. 1", "frames 130", "show Runner", "frames 12", "show Runner", "hit Head", "frames 12", "show Runner",
             "frames 12", "key Space 2", "show Runner", "hit Truck", "key Space 2", "show Runner");
         var z = Example.Values(output, "Runner (").Select(p => p[2]).ToArray();
         var velocity = Example.Values(output, "velocity=");

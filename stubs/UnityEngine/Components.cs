@@ -32,7 +32,16 @@ namespace UnityEngine
     {
         public Collision(Collider collider) => this.collider = collider;
         public Collider collider { get; }
-        public Transform transform => collider.transform;
+        /// <summary>The hit body: the transform holding the collider's rigidbody, on it or a parent, else the collider's own.</summary>
+        public Transform transform
+        {
+            get
+            {
+                for (var t = collider.transform; t != null; t = t.parent)
+                    if (t.GetComponent<Rigidbody>() != null) return t;
+                return collider.transform;
+            }
+        }
     }
 
     public class AudioClip : Object
