@@ -27,7 +27,7 @@ public class AdManager : MonoBehaviour {
 	/// <summary>
 	/// Each call counts down even when no ad is ready, so the next available ad may show sooner.
 	/// </summary>
-	public static void ShowIntersitital()
+	public static void ShowInterstitial()
 	{
 		counter--;
 

@@ -15,7 +15,7 @@ public class ButtonSound : MonoBehaviour
         // Sound defaults to on when nothing is saved yet.
         SoundOn = PlayerPrefs.GetInt("S_Sound", 1) == 1;
 
-        MyUpdate();
+        UpdateIcon();
     }
 
     public void OnButtonPressed()
@@ -38,10 +38,10 @@ public class ButtonSound : MonoBehaviour
         SoundOn = !SoundOn;
         PlayerPrefs.SetInt("S_Sound", SoundOn ? 1 : 0);
 
-        MyUpdate();
+        UpdateIcon();
     }
 
-    private void MyUpdate()
+    private void UpdateIcon()
     {
         SoundIcon.sprite = SoundOn ? SoundOnIcon : SoundOffIcon;
     }

@@ -85,7 +85,7 @@ public class GameStat
     /// <summary>
     /// Returns 3 for gold, 2 silver, 1 bronze, 0 none; levels past the table score 0.
     /// </summary>
-    public static int GetMetalID(int level, float time)
+    public static int GetMedalID(int level, float time)
     {
         if (!inited) Init();
 

@@ -134,8 +134,8 @@ public class HUDgame : MonoBehaviour
         LevelClearText.text = "LVL." + HUDmenu.CurrentLevel + " Cleared";
         
         // StarColors is indexed by medal id, so it needs four entries, from none to gold.
-        CurrentTimeIcon.color = StarColors[GameStat.GetMetalID(HUDmenu.CurrentLevel, CurrentTime)];
-        BestTimeIcon.color = StarColors[GameStat.GetMetalID(HUDmenu.CurrentLevel, GameStat.GetBestTime(HUDmenu.CurrentLevel))];
+        CurrentTimeIcon.color = StarColors[GameStat.GetMedalID(HUDmenu.CurrentLevel, CurrentTime)];
+        BestTimeIcon.color = StarColors[GameStat.GetMedalID(HUDmenu.CurrentLevel, GameStat.GetBestTime(HUDmenu.CurrentLevel))];
         
         CurrentTimeText.text = FormatText(CurrentTime);
         BestTimeText.text = FormatText(GameStat.GetBestTime(HUDmenu.CurrentLevel));

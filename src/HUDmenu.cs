@@ -114,20 +114,20 @@ public class HUDmenu : MonoBehaviour {
 			// Level ids are 1-based: page 2 slot 0 is 5*2 + 0 + 1 = 11.
 			int id = PerPage * CurrentPage + i + 1;
 			bool locked = UnlockedLevel < id;
-			LevelButton butt = LevelButtons[i];
-			butt.ButtonMain.interactable = !locked;
-			butt.LevelID = id;
-			butt.LevelText.text = "LVL. "+id;
+			LevelButton button = LevelButtons[i];
+			button.ButtonMain.interactable = !locked;
+			button.LevelID = id;
+			button.LevelText.text = "LVL. "+id;
 
 			// Slots past MaxLevel are hidden, so a page beyond the last level shows no buttons.
-			butt.gameObject.SetActive(id <= MaxLevel);
-			butt.IconPlay.SetActive(!locked);
-			butt.IconLock.SetActive(locked);
+			button.gameObject.SetActive(id <= MaxLevel);
+			button.IconPlay.SetActive(!locked);
+			button.IconLock.SetActive(locked);
 			// Marks levels already cleared, i.e. strictly below the highest unlocked one.
-			butt.IconArea.SetActive(UnlockedLevel > id);
+			button.IconArea.SetActive(UnlockedLevel > id);
 
 			// Stars
-			butt.IconStar.color = StarColors[GameStat.GetMetalID(id , GameStat.GetBestTime(id) )];
+			button.IconStar.color = StarColors[GameStat.GetMedalID(id , GameStat.GetBestTime(id) )];
 		}
 
 		ButtonPrev.interactable = CurrentPage > 0;

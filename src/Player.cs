@@ -107,7 +107,7 @@ public class Player : MonoBehaviour {
 			GameStateManager.SetState(GAME_STATE.LOSE);
 
 
-            AdManager.ShowIntersitital();
+            AdManager.ShowInterstitial();
 		}
 	}
 
@@ -126,20 +126,20 @@ public class Player : MonoBehaviour {
 			SetGameLose();
 		}
 
-		Vector3 Separate_force = Vector3.zero;
+		Vector3 strafeDirection = Vector3.zero;
 		if(GameStateManager.CurrentState == GAME_STATE.GAME){
 			if((Input.GetKey(KeyCode.A) || Input.GetKey(KeyCode.LeftArrow)))
-				Separate_force -= transform.right;
+				strafeDirection -= transform.right;
 			if((Input.GetKey(KeyCode.D) || Input.GetKey(KeyCode.RightArrow)))
-				Separate_force += transform.right;
+				strafeDirection += transform.right;
 
 		}
 
 		if(MyHUDgame.SmartButtonLeft.IsHeld){
-			Separate_force -= transform.right;
+			strafeDirection -= transform.right;
 		}
 		if(MyHUDgame.SmartButtonRight.IsHeld){
-			Separate_force += transform.right;
+			strafeDirection += transform.right;
 		}
 
 		PlatformJumpDelay -= Time.deltaTime;
@@ -156,24 +156,24 @@ public class Player : MonoBehaviour {
 		rigidBody.AddForce(transform.forward * 200 * FullSpeed);
 
 
-		float MaximuxSpeed = 20;
+		float MaximumSpeed = 20;
 
-		Vector3 forcaVelocity = rigidBody.velocity;
-		float velU = forcaVelocity.y;
-		forcaVelocity.y = 0;
+		Vector3 velocity = rigidBody.velocity;
+		float velU = velocity.y;
+		velocity.y = 0;
 		// Vertical speed is capped separately from horizontal so the 20 limit applies only to
 		// ground speed.
 		velU = Mathf.Clamp(velU,-12,12);
-		if(forcaVelocity.magnitude > MaximuxSpeed)forcaVelocity = forcaVelocity.normalized * MaximuxSpeed;
-		forcaVelocity.y = velU;
-		rigidBody.velocity = forcaVelocity;
+		if(velocity.magnitude > MaximumSpeed)velocity = velocity.normalized * MaximumSpeed;
+		velocity.y = velU;
+		rigidBody.velocity = velocity;
 		// Keeps the last truck displacement and clears the truck, so it must be touched again next
 		// step to refresh.
 		if(CurrentTruck != null)PlatformMoved = CurrentTruck.Moved;
 		CurrentTruck = null;
 
 
-		rigidBody.MovePosition(rigidBody.position + Separate_force * Time.deltaTime * 7 + PlatformMoved);
+		rigidBody.MovePosition(rigidBody.position + strafeDirection * Time.deltaTime * 7 + PlatformMoved);
 		// Decays carried truck motion so the runner keeps drifting briefly after leaving a truck.
 		PlatformMoved *= 0.95f;
 	

@@ -8,10 +8,10 @@ public class RuleTests
     [Fact]
     public void Job16_MedalTimes_BoundsTableEndBestAndFasterKept()
     {
-        Assert.Equal(new[] { 3, 2, 1, 0 }, new[] { 10f, 10.5f, 11f, 11.01f }.Select(t => GameStat.GetMetalID(1, t)));
+        Assert.Equal(new[] { 3, 2, 1, 0 }, new[] { 10f, 10.5f, 11f, 11.01f }.Select(t => GameStat.GetMedalID(1, t)));
         Assert.Equal(13.5f, GameStat.GetSilverTime(36), 3);
         Assert.Equal(34f, GameStat.GetBronzeTime(40));
-        Assert.Equal(0, GameStat.GetMetalID(41, 1));
+        Assert.Equal(0, GameStat.GetMedalID(41, 1));
         Assert.Equal(999.999f, GameStat.GetGoldTime(41));
         Assert.Equal(999999, GameStat.GetBestTime(7));
         GameStat.SaveTime(7, 20);
