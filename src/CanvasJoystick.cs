@@ -27,10 +27,8 @@ public class CanvasJoystick : MonoBehaviour
 
     void UpdateJoystickRenderer(PointerEventData data)
     {
-        // calcualte out joystick data
-        PointerEventData cur_data = data;
-        Vector2 center = new Vector2(Screen.width * 0.5f, Screen.height * 0.5f);
-        Vector2 pos = cur_data.position;
+        // calculate the joystick data
+        Vector2 pos = data.position;
         Vector2 fromOrigin = pos - (Vector2)buttonBack.position;
         // Knob travel limit scales with screen height against a 600-pixel reference, so it stays
         // proportional on any resolution.

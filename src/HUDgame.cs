@@ -120,10 +120,10 @@ public class HUDgame : MonoBehaviour
 
         cg.alpha = Mathf.Clamp01(cg.alpha + speed * Time.deltaTime);
 
-        cg.blocksRaycasts = (cg.alpha > 0) ? true : false;
-        cg.interactable = (cg.alpha > 0) ? true : false;
+        cg.blocksRaycasts = cg.alpha > 0;
+        cg.interactable = cg.alpha > 0;
 
-        cg.gameObject.SetActive((cg.alpha > 0f) ? true : false);
+        cg.gameObject.SetActive(cg.alpha > 0f);
     }
 
     public void InitGameWinHUD(float CurrentTime)
@@ -145,21 +145,14 @@ public class HUDgame : MonoBehaviour
         BronzeText.text = FormatText(GameStat.GetBronzeTime(HUDmenu.CurrentLevel));
 
 
-            bool rateLevelUp = false;
-
-        rateLevelUp = true;
-
         // From level 5 onward the rate prompt appears once ever; the saved flag prevents repeats.
         if (HUDmenu.CurrentLevel >= 5)
         {
-            if (rateLevelUp)
+            if (PlayerPrefs.GetInt("ShowRated123", 0) == 0)
             {
-                if (PlayerPrefs.GetInt("ShowRated123", 0) == 0)
-                {
-                    PlayerPrefs.SetInt("ShowRated123", 1);
-                    GameStateManager.SetState(GAME_STATE.RATE);
-                    LevelClearText_RATE.text = "LVL." + HUDmenu.CurrentLevel + " Cleared";
-                }
+                PlayerPrefs.SetInt("ShowRated123", 1);
+                GameStateManager.SetState(GAME_STATE.RATE);
+                LevelClearText_RATE.text = "LVL." + HUDmenu.CurrentLevel + " Cleared";
             }
 
         }

@@ -37,7 +37,7 @@ public class HUDmenu : MonoBehaviour {
 		// and icons.
 		LevelButtons = new LevelButton[PerPage];
 		for(int i = 0 ; i < PerPage; i ++){
-			LevelButton newObject = Instantiate(LevelButtonPrefab) as LevelButton;
+			LevelButton newObject = Instantiate(LevelButtonPrefab);
 			newObject.transform.SetParent(LevelButtonPrefab.transform.parent);
 			// Stacks buttons downward by Spacing; with PerPage 5 and Spacing 70 the last one sits
 			// at y = -280.

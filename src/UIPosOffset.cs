@@ -7,8 +7,8 @@ public class UIPosOffset : MonoBehaviour
     public int xOffset;
     public int yOffset;
 
-    public int LeftLimit = -2147483648;
-    public int RightLimit = 2147483647;
+    public int LeftLimit = int.MinValue;
+    public int RightLimit = int.MaxValue;
 
     /// <summary>
     /// Positions against a 300-unit-high virtual canvas; a negative offset measures from the
