@@ -1,7 +1,7 @@
 public class JobTests
 {
     [Fact]
-    public void Job01_Start_GoesToMenu_PersistentObjectsMadeOnce()
+    public void Start_GoesToMenu_PersistentObjectsMadeOnce()
     {
         var output = Example.Play("show", "click LVL. 1", "show");
         Assert.StartsWith("Scene Game_1\n", output);
@@ -14,7 +14,7 @@ public class JobTests
     }
 
     [Fact]
-    public void Job02_LevelSelect_PagesLocksMarksAndStars()
+    public void LevelSelect_PagesLocksMarksAndStars()
     {
         var output = Example.Play(Example.Reach(2).Concat(new[] { "click Menu", "show MenuCanvas", "key D", "show Levels", "key LeftArrow", "click Next",
             "click Next", "click Next", "click Next", "click Next", "click Next", "click Next", "show Levels", "click Next", "show MenuCanvas" }).ToArray());
@@ -38,7 +38,7 @@ public class JobTests
     }
 
     [Fact]
-    public void Job03_PlayLevel_LoadsGameWithBannerAndEngineSound()
+    public void PlayLevel_LoadsGameWithBannerAndEngineSound()
     {
         var output = Example.Play("click LVL. 2", "click LVL. 1", "show", "frames 30", "show LevelBar", "frames 110", "show HUD");
         Assert.Contains("LVL. 2 is not interactable\nScene Game_1\nSound EngineStart pitch 1.00 volume 1.00\nState GAME", output);
@@ -50,7 +50,7 @@ public class JobTests
     }
 
     [Fact]
-    public void Job04_Runner_SpeedsUpStrafesJumpsAndTurns()
+    public void Runner_SpeedsUpStrafesJumpsAndTurns()
     {
         var output = Example.Play("click LVL. 1", "frames 130", "show Runner", "key D 30", "show Runner", "hit Truck", "key Space 2", "show Runner", "hit Direction", "frames 60", "show Runner");
         var velocity = Example.Values(output, "velocity=");
@@ -64,7 +64,7 @@ public class JobTests
     }
 
     [Fact]
-    public void Job05_Trucks_DriveForwardAndRecordTheirStep()
+    public void Trucks_DriveForwardAndRecordTheirStep()
     {
         var output = Example.Play("click LVL. 1", "frames 120", "show Truck");
         var position = Example.Values(output, "Truck (")[0];
@@ -74,7 +74,7 @@ public class JobTests
     }
 
     [Fact]
-    public void Job06_Win_UnlocksSavesAndShowsTheTimes()
+    public void Win_UnlocksSavesAndShowsTheTimes()
     {
         var output = Example.Play("click LVL. 1", "frames 30", "hit Goal", "frames 60", "show WinPanel", "click Menu", "show Levels");
         Assert.Contains("State WIN, timeScale 0.0", output);
@@ -91,7 +91,7 @@ public class JobTests
     [Theory]
     [InlineData("Rate", true)]
     [InlineData("No", false)]
-    public void Job07_Rate_OpensTheStoreOnlyOnRate_ThenWinPanel(string button, bool opens)
+    public void Rate_OpensTheStoreOnlyOnRate_ThenWinPanel(string button, bool opens)
     {
         var output = Example.Play(Example.Reach(5).Concat(new[] { "hit Goal", "frames 30", "show RatePanel", "click " + button, "frames 30", "show WinPanel" }).ToArray());
         Assert.Contains("State RATE", output);
@@ -102,7 +102,7 @@ public class JobTests
     }
 
     [Fact]
-    public void Job08_Lose_OnceOnGround_PanelFadesAsTimeSlows()
+    public void Lose_OnceOnGround_PanelFadesAsTimeSlows()
     {
         var output = Example.Play("click LVL. 1", "hit Ground", "hit Ground", "frames 60", "show LosePanel");
         Assert.Equal(1, Example.Count(output, "Sound Death"));
@@ -114,7 +114,7 @@ public class JobTests
     }
 
     [Fact]
-    public void Job09_Ads_ShownOnEveryThirdLoss_ReloadedWhenNoneLoaded()
+    public void Ads_ShownOnEveryThirdLoss_ReloadedWhenNoneLoaded()
     {
         var loss = new[] { "hit Ground", "frames 60", "click Repeat" };
         var output = Example.Play(new[] { "click LVL. 1" }.Concat(Enumerable.Repeat(loss, 6).SelectMany(x => x)).ToArray());
@@ -127,7 +127,7 @@ public class JobTests
     }
 
     [Fact]
-    public void Job10_ResultButtons_RepeatNextAndMenu()
+    public void ResultButtons_RepeatNextAndMenu()
     {
         var output = Example.Play(Example.Reach(7).Concat(new[] { "hit Ground", "key Space", "show Game", "frames 60", "key J", "click Menu", "show Levels" }).ToArray());
         Assert.Equal(1, Example.Count(output[..output.IndexOf("State ")], "Scene Game_7"));
@@ -140,7 +140,7 @@ public class JobTests
     }
 
     [Fact]
-    public void Job11_Sound_ToggleSavesSwapsIconAndDrivesMusic()
+    public void Sound_ToggleSavesSwapsIconAndDrivesMusic()
     {
         var output = Example.Play("frames", "show AudioGun", "click Sound", "frames", "show AudioGun", "show SoundIcon", "click LVL. 1", "click Menu",
             "show SoundIcon", "click Sound", "click LVL. 1", "frames", "show AudioGun");
@@ -155,7 +155,7 @@ public class JobTests
     }
 
     [Fact]
-    public void Job12_Links_OpenTheirPages()
+    public void Links_OpenTheirPages()
     {
         var output = Example.Play("click Facebook", "click OtherGame");
         Assert.Contains("Open URL https://www.facebook.com/sample.game.page\nSound Button", output);
@@ -163,7 +163,7 @@ public class JobTests
     }
 
     [Fact]
-    public void Job13_Joystick_KnobStaysInsideTheRimAndRecentres()
+    public void Joystick_KnobStaysInsideTheRimAndRecentres()
     {
         var output = Example.Play("click LVL. 1", "press Joystick 400 300", "show Joystick", "drag Joystick 300 350", "show Joystick", "release Joystick", "show Joystick");
         var knob = Example.Values(output, "JoystickKnob (");
@@ -177,7 +177,7 @@ public class JobTests
     }
 
     [Fact]
-    public void Job14_Scenery_MovesTurnsFlickersFollowsAndActivates()
+    public void Scenery_MovesTurnsFlickersFollowsAndActivates()
     {
         var output = Example.Play("frames", "show", "frames 60", "show", "click LVL. 1", "frames 30", "show DelayActive", "show Follower", "show Runner", "frames 40", "show DelayActive");
         var menus = output.Split("State MENU");
@@ -194,7 +194,7 @@ public class JobTests
     }
 
     [Fact]
-    public void Job15_ScreenEffectsAndLayout_LensOnTouchAreaEmptyUIPlaced()
+    public void ScreenEffectsAndLayout_LensOnTouchAreaEmptyUIPlaced()
     {
         var output = Example.Play("frames", "show Camera", "click LVL. 1", "frames 30", "show HUD");
         Assert.Contains("LensCAAndDistortion{LensShader=LensShader}", output);

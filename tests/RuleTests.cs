@@ -6,7 +6,7 @@ using UnityEngine.SceneManagement;
 public class RuleTests
 {
     [Fact]
-    public void Job16_MedalTimes_BoundsTableEndBestAndFasterKept()
+    public void MedalTimes_BoundsTableEndBestAndFasterKept()
     {
         Assert.Equal(new[] { 3, 2, 1, 0 }, new[] { 10f, 10.5f, 11f, 11.01f }.Select(t => GameStat.GetMedalID(1, t)));
         Assert.Equal(13.5f, GameStat.GetSilverTime(36), 3);
